@@ -1,4 +1,4 @@
-# Stands in for Telegram's Bot API server. Stdin lines "username text" are messages; replies print "username <- text".
+# Stands in for Telegram's Bot API server. Stdin lines "username text" are messages, " text" a group's; replies print "username <- text".
 import json, sys, threading, time
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
@@ -13,7 +13,7 @@ def read_input():
     for line in sys.stdin:
         name, _, text = line.rstrip("\n").partition(" ")
         with cond:
-            chat = chats.setdefault(name, {"id": 1000 + len(chats), "type": "private", "username": name, "first_name": name})
+            chat = chats.setdefault(name, {"id": 1000 + len(chats), "type": "private" if name else "group", "username": name, "first_name": name or None})
             updates.append({"update_id": len(updates), "message": message(chat, text)})
             cond.notify_all()
 

@@ -41,6 +41,7 @@ def bot(tmp_path_factory):
 @pytest.mark.parametrize("user, text, reply", [
     ("alice", "/hello", "Hello!"),
     ("bob", "/info", "Your Id:'{id}',Your Username:'bob',Your Name:'bob'"),
+    ("", "/info", "Your Id:'{id}',Your Username:'',Your Name:''"),
     ("carol", "/helo", "/start The Bot Again,/hello,/HowAreyou,/help,/info Get Your Information."),
 ])
 def test_commands_are_answered(bot, user, text, reply):
@@ -49,7 +50,7 @@ def test_commands_are_answered(bot, user, text, reply):
     chat_id = re.fullmatch(rf"{user},(\d+):{text}", wait(prog, f"{user},"))[1]
     assert wait(stub, f"{user} <- ") == f"{user} <- " + reply.format(id=chat_id)
     if text == "/info":
-        wait(prog, "bob Used The Bot.")
+        wait(prog, f"{user} Used The Bot.")
 
 
 def test_typed_line_goes_to_prompted_chat(bot):
