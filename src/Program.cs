@@ -55,7 +55,7 @@ namespace AutoMatic_Telegram_Bot
                 case "/info":
                     var id = e.Message.Chat.Id.ToString();
                     var un = e.Message.Chat.Username;
-                    var ln = e.Message.Chat.FirstName?.ToString();
+                    var ln = e.Message.Chat.FirstName;
                     Console.WriteLine(e.Message.Chat.Username + " Used The Bot.");
                     bot.SendTextMessageAsync(e.Message.Chat.Id, "Your Id:'" + id + "',Your Username:'" + un + "',Your Name:'" + ln + "'");
                     break;
