@@ -55,9 +55,9 @@ namespace AutoMatic_Telegram_Bot
                 case "/info":
                     var id = e.Message.Chat.Id.ToString();
                     var un = e.Message.Chat.Username;
-                    var ln = e.Message.Chat.FirstName;
+                    var fn = e.Message.Chat.FirstName;
                     Console.WriteLine(e.Message.Chat.Username + " Used The Bot.");
-                    bot.SendTextMessageAsync(e.Message.Chat.Id, "Your Id:'" + id + "',Your Username:'" + un + "',Your Name:'" + ln + "'");
+                    bot.SendTextMessageAsync(e.Message.Chat.Id, "Your Id:'" + id + "',Your Username:'" + un + "',Your Name:'" + fn + "'");
                     break;
                 default:
                     bot.SendTextMessageAsync(e.Message.Chat.Id, "/start The Bot Again,/hello,/HowAreyou,/help,/info Get Your Information.");
